@@ -3,19 +3,10 @@ using System.Collections.Generic;
 using System.Collections.Concurrent;
 using System.Threading;
 using System.Windows.Forms;
-using BrataVex.Shared;
 using BrataVex.Shared.Runtime;
+using BrataVex.Shared.Runtime.Actions;
+using BrataVex.Shared.Runtime.Compiler;
 using BrataVex.Shared.Runtime.Variants;
-using BrataVex.Actions.Runtime.DisplayActions;
-using BrataVex.Actions.Runtime.SystemActions;
-using BrataVex.Actions.Runtime.Conditionals;
-using BrataVex.Actions.Runtime.VariablesActions;
-using BrataVex.Actions.Runtime.FtpActions;
-using BrataVex.Actions.Runtime.WebActions;
-using BrataVex.Actions.Runtime.TextActions;
-using BrataVex.Actions.Runtime.FileFolderActions;
-using BrataVex.Actions.Runtime.WaitActions;
-using ListViewItem = BrataVex.Shared.ListViewItem;
 
 namespace BrataVex.Actions.Runtime
 {

@@ -1,23 +1,47 @@
+using BrataVex.Shared.Runtime.Actions;
+using BrataVex.Shared.Runtime.Compiler;
+
 namespace BrataVex.Actions.Runtime
 {
     public partial class MyJob : CompiledJob
     {
-        private sealed partial class a
+        private sealed partial class JobFunctions
         {
+            public void NY(bool invokedThroughJumpstart)
+            {
+                NY(invokedThroughJumpstart, "NY");
+            }
+
+            public void JEDI(bool invokedThroughJumpstart)
+            {
+                NY(invokedThroughJumpstart, "JEDI");
+            }
+
+            public void LA(bool invokedThroughJumpstart)
+            {
+                NY(invokedThroughJumpstart, "LA");
+            }
+
+            public void DA(bool invokedThroughJumpstart)
+            {
+                NY(invokedThroughJumpstart, "DA");
+            }
+
             /// <summary>
-            /// Runs the "NY" job function step by step. Before each step it resets tries, records
-            /// the function name and step number, calls OnEnteringStep, and checks for a stop
-            /// request. Keep this order when adding steps so progress and stop handling stay
-            /// consistent. The method can return early in two places: when putty.exe is missing,
-            /// and when "restart" equals 1 after TESTSERV.
+            /// Runs the tunnel function of a server (NY, JEDI, LA or DA) step by step, under that
+            /// server's name. Before each step it resets tries, records the function name and step
+            /// number, calls OnEnteringStep, and checks for a stop request. Keep this order when
+            /// adding steps so progress and stop handling stay consistent. The method can return
+            /// early in two places: when putty.exe is missing, and when "restart" equals 1 after
+            /// TESTSERV.
             /// </summary>
-            public void h(bool invokedThroughJumpstart)
+            public void NY(bool invokedThroughJumpstart, string server)
             {
                 this.tries = 0;
                 MyJob labelJob = this.f;
                 BrataVex.Shared.Runtime.Variants.Variant killPuttyCommand, killPuttyFolder, puttyCommandOutput, puttyCommandErrorOutput, puttyCommandExitCode, killProxifierCommand, killProxifierFolder, proxifierCommandOutput, proxifierCommandErrorOutput, proxifierCommandExitCode, missingFileMessage, missingFileTitle, missingFileButton, restartValue, restartVariable, puttyArgumentsValue, newVarVariable, ftpHost, ftpUser, ftpPassword, ftpConnection, connectFailedValue, connectFailedVariable, loginFailedValue, loginFailedVariable, puttyPath, puttyArguments, puttyWorkingFolder, appProcessId, appWindowHandle, appExitCode, successMessage, successTitle, successButton;
                 string functionName;
-                this.nameOfFunctionUnderExecution = functionName = "NY";
+                this.nameOfFunctionUnderExecution = functionName = server;
                 string labelFunction = functionName;
                 int step;
                 this.currentActionOfJobFunction = step = 1;
@@ -35,7 +59,7 @@ namespace BrataVex.Actions.Runtime
                 }
 
                 this.tries = 0;
-                this.f.OnEnteringStep(this.nameOfFunctionUnderExecution = "NY", this.currentActionOfJobFunction = 2, "Run DOS Command", false);
+                this.f.OnEnteringStep(this.nameOfFunctionUnderExecution = server, this.currentActionOfJobFunction = 2, "Run DOS Command", false);
                 if (CompiledJob.JobStopRequestReceived)
                 {
                     throw new JobStoppedAbruptlyException();
@@ -79,7 +103,7 @@ namespace BrataVex.Actions.Runtime
                 }
 
                 this.tries = 0;
-                this.f.OnEnteringStep(this.nameOfFunctionUnderExecution = "NY", this.currentActionOfJobFunction = 3, "Run DOS Command", false);
+                this.f.OnEnteringStep(this.nameOfFunctionUnderExecution = server, this.currentActionOfJobFunction = 3, "Run DOS Command", false);
                 if (CompiledJob.JobStopRequestReceived)
                 {
                     throw new JobStoppedAbruptlyException();
@@ -118,7 +142,7 @@ namespace BrataVex.Actions.Runtime
                 }
 
                 this.tries = 0;
-                this.f.OnEnteringStep(this.nameOfFunctionUnderExecution = "NY", this.currentActionOfJobFunction = 4, "If File Exists", false);
+                this.f.OnEnteringStep(this.nameOfFunctionUnderExecution = server, this.currentActionOfJobFunction = 4, "If File Exists", false);
                 if (CompiledJob.JobStopRequestReceived)
                 {
                     throw new JobStoppedAbruptlyException();
@@ -136,7 +160,7 @@ namespace BrataVex.Actions.Runtime
                     this.tries = 0;
                     // The branch where the file exists only logs step 5, labelled "Else", and then
                     // falls through to step 10. Step 9 is never entered on either branch.
-                    this.f.OnEnteringStep(this.nameOfFunctionUnderExecution = "NY", this.currentActionOfJobFunction = 5, "Else", false);
+                    this.f.OnEnteringStep(this.nameOfFunctionUnderExecution = server, this.currentActionOfJobFunction = 5, "Else", false);
                     if (CompiledJob.JobStopRequestReceived)
                     {
                         throw new JobStoppedAbruptlyException();
@@ -150,7 +174,7 @@ namespace BrataVex.Actions.Runtime
                     }
 
                     this.tries = 0;
-                    this.f.OnEnteringStep(this.nameOfFunctionUnderExecution = "NY", this.currentActionOfJobFunction = 6, "Display Message", false);
+                    this.f.OnEnteringStep(this.nameOfFunctionUnderExecution = server, this.currentActionOfJobFunction = 6, "Display Message", false);
                     if (CompiledJob.JobStopRequestReceived)
                     {
                         throw new JobStoppedAbruptlyException();
@@ -190,7 +214,7 @@ namespace BrataVex.Actions.Runtime
                     }
 
                     this.tries = 0;
-                    this.f.OnEnteringStep(this.nameOfFunctionUnderExecution = "NY", this.currentActionOfJobFunction = 7, "Set Variable", false);
+                    this.f.OnEnteringStep(this.nameOfFunctionUnderExecution = server, this.currentActionOfJobFunction = 7, "Set Variable", false);
                     if (CompiledJob.JobStopRequestReceived)
                     {
                         throw new JobStoppedAbruptlyException();
@@ -209,7 +233,7 @@ namespace BrataVex.Actions.Runtime
                     }
 
                     this.tries = 0;
-                    this.f.OnEnteringStep(this.nameOfFunctionUnderExecution = "NY", this.currentActionOfJobFunction = 8, "Exit Function", false);
+                    this.f.OnEnteringStep(this.nameOfFunctionUnderExecution = server, this.currentActionOfJobFunction = 8, "Exit Function", false);
                     if (CompiledJob.JobStopRequestReceived)
                     {
                         throw new JobStoppedAbruptlyException();
@@ -226,7 +250,7 @@ namespace BrataVex.Actions.Runtime
                 }
 
                 this.tries = 0;
-                this.f.OnEnteringStep(this.nameOfFunctionUnderExecution = "NY", this.currentActionOfJobFunction = 10, "Set Variable", false);
+                this.f.OnEnteringStep(this.nameOfFunctionUnderExecution = server, this.currentActionOfJobFunction = 10, "Set Variable", false);
                 if (CompiledJob.JobStopRequestReceived)
                 {
                     throw new JobStoppedAbruptlyException();
@@ -235,7 +259,7 @@ namespace BrataVex.Actions.Runtime
                 // The launch arguments are stored in the job variable "newvar" instead of a local,
                 // because step 18 reads them back from _Variables["newvar"]. Renaming the variable
                 // in one place breaks the launch.
-                puttyArgumentsValue = new BrataVex.Shared.Runtime.Variants.TextVariant("-load NY -l l2 -pw PASSWORD_PLACEHOLDER");
+                puttyArgumentsValue = new BrataVex.Shared.Runtime.Variants.TextVariant("-load " + server + " -l l2 -pw PASSWORD_PLACEHOLDER");
                 newVarVariable = BrataVex.Shared.Runtime.Variants.Variant.CreateVariant(this.f._Variables["newvar"]);
                 Variables.SetVariable(puttyArgumentsValue, ref newVarVariable);
                 this.f._Variables["newvar"] = newVarVariable;
@@ -245,7 +269,7 @@ namespace BrataVex.Actions.Runtime
                 }
 
                 this.tries = 0;
-                this.f.OnEnteringStep(this.nameOfFunctionUnderExecution = "NY", this.currentActionOfJobFunction = 11, "Display Notification", false);
+                this.f.OnEnteringStep(this.nameOfFunctionUnderExecution = server, this.currentActionOfJobFunction = 11, "Display Notification", false);
                 if (CompiledJob.JobStopRequestReceived)
                 {
                     throw new JobStoppedAbruptlyException();
@@ -259,7 +283,7 @@ namespace BrataVex.Actions.Runtime
 
                 this.tries = 0;
                 MyJob ftpJob = this.f;
-                string ftpFunction = this.nameOfFunctionUnderExecution = "NY";
+                string ftpFunction = this.nameOfFunctionUnderExecution = server;
                 this.currentActionOfJobFunction = step = 12;
                 ftpJob.OnEnteringStep(ftpFunction, step, "Open FTP Connection", false);
                 if (CompiledJob.JobStopRequestReceived)
@@ -327,7 +351,7 @@ namespace BrataVex.Actions.Runtime
 
                 this.tries = 0;
                 MyJob runFunctionJob = this.f;
-                this.nameOfFunctionUnderExecution = functionName = "NY";
+                this.nameOfFunctionUnderExecution = functionName = server;
                 string runFunctionName = functionName;
                 this.currentActionOfJobFunction = step = 13;
                 runFunctionJob.OnEnteringStep(runFunctionName, step, "Run Function", false);
@@ -347,7 +371,7 @@ namespace BrataVex.Actions.Runtime
 
                 this.tries = 0;
                 MyJob ifJob = this.f;
-                this.nameOfFunctionUnderExecution = functionName = "NY";
+                this.nameOfFunctionUnderExecution = functionName = server;
                 string ifFunction = functionName;
                 this.currentActionOfJobFunction = step = 14;
                 ifJob.OnEnteringStep(ifFunction, step, "If", false);
@@ -369,7 +393,7 @@ namespace BrataVex.Actions.Runtime
 
                     this.tries = 0;
                     MyJob restartExitJob = this.f;
-                    this.nameOfFunctionUnderExecution = functionName = "NY";
+                    this.nameOfFunctionUnderExecution = functionName = server;
                     string restartExitFunction = functionName;
                     this.currentActionOfJobFunction = step = 15;
                     restartExitJob.OnEnteringStep(restartExitFunction, step, "Exit Function", false);
@@ -388,7 +412,7 @@ namespace BrataVex.Actions.Runtime
 
                 this.tries = 0;
                 MyJob notificationJob = this.f;
-                this.nameOfFunctionUnderExecution = functionName = "NY";
+                this.nameOfFunctionUnderExecution = functionName = server;
                 string notificationFunction = functionName;
                 this.currentActionOfJobFunction = step = 17;
                 notificationJob.OnEnteringStep(notificationFunction, step, "Display Notification", false);
@@ -405,7 +429,7 @@ namespace BrataVex.Actions.Runtime
 
                 this.tries = 0;
                 MyJob runApplicationJob = this.f;
-                this.nameOfFunctionUnderExecution = functionName = "NY";
+                this.nameOfFunctionUnderExecution = functionName = server;
                 string runApplicationFunction = functionName;
                 this.currentActionOfJobFunction = step = 18;
                 runApplicationJob.OnEnteringStep(runApplicationFunction, step, "Run Application", false);
@@ -468,7 +492,7 @@ namespace BrataVex.Actions.Runtime
 
                 this.tries = 0;
                 MyJob successJob = this.f;
-                this.nameOfFunctionUnderExecution = functionName = "NY";
+                this.nameOfFunctionUnderExecution = functionName = server;
                 string successFunction = functionName;
                 this.currentActionOfJobFunction = step = 19;
                 successJob.OnEnteringStep(successFunction, step, "Display Message", false);
@@ -514,7 +538,7 @@ namespace BrataVex.Actions.Runtime
 
                 this.tries = 0;
                 MyJob endIfJob = this.f;
-                this.nameOfFunctionUnderExecution = functionName = "NY";
+                this.nameOfFunctionUnderExecution = functionName = server;
                 string endIfFunction = functionName;
                 this.currentActionOfJobFunction = step = 20;
                 // Steps 20 and 21 only record progress for the "End If" and "Exit Function"
@@ -532,7 +556,7 @@ namespace BrataVex.Actions.Runtime
 
                 this.tries = 0;
                 MyJob exitJob = this.f;
-                this.nameOfFunctionUnderExecution = functionName = "NY";
+                this.nameOfFunctionUnderExecution = functionName = server;
                 string exitFunction = functionName;
                 this.currentActionOfJobFunction = step = 21;
                 exitJob.OnEnteringStep(exitFunction, step, "Exit Function", false);

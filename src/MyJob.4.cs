@@ -4,31 +4,17 @@
 using System.Collections.Generic;
 
 using Microsoft.Win32;
-using Automation = BrataVex.Shared.Runtime.CrossPlatform.Automation;
-using CrossPlatform = BrataVex.Shared.Runtime.CrossPlatform;
 
 using BrataVex.Shared.Runtime;
-using BrataVex.Shared.Runtime.Activities;
 using BrataVex.Shared.Runtime.Actions;
+using BrataVex.Shared.Runtime.Compiler;
 using BrataVex.Shared.Runtime.Variants;
-using BrataVex.Shared.Runtime.Variables;
-using BrataVex.Shared.Runtime.Assets;
-using BrataVex.Shared.Runtime.CrossPlatform;
-using BrataVex.Actions.Runtime.DisplayActions;
-using BrataVex.Actions.Runtime.SystemActions;
-using BrataVex.Actions.Runtime.Conditionals;
-using BrataVex.Actions.Runtime.VariablesActions;
-using BrataVex.Actions.Runtime.FtpActions;
-using BrataVex.Actions.Runtime.WebActions;
-using BrataVex.Actions.Runtime.TextActions;
-using BrataVex.Actions.Runtime.FileFolderActions;
-using BrataVex.Actions.Runtime.WaitActions;
 
 namespace BrataVex.Actions.Runtime
 {
     public partial class MyJob : CompiledJob
     {
-        private sealed partial class a
+        private sealed partial class JobFunctions
         {
             /// <summary>
             /// Asks for the system bitness and starts the matching proxy client, looping until the
@@ -38,7 +24,7 @@ namespace BrataVex.Actions.Runtime
             /// every other exit is an exception, including the final throw once the loop ends on a
             /// stop request.
             /// </summary>
-            public void toproxy(bool invokedThroughJumpstart)
+            public void Proxifier(bool invokedThroughJumpstart)
             {
                 tries = 0;
                 //start jobfunction Label
@@ -101,7 +87,7 @@ namespace BrataVex.Actions.Runtime
                         Variant seli2 = Variant.CreateVariant((object)f._Variables["selectedindex"]);
 
                         Variant bpress = Variant.CreateVariant((object)f._Variables["buttonpressed2"]);
-                        BrataVex.Actions.Runtime.DisplayActions.DisplayActions.DisplaySelectDialog(quest, question4, objectslist, ref seli, ref seli2, ref bpress, true, false, false, false, true);
+                        BrataVex.Actions.Runtime.DisplayActions.DisplaySelectDialog(quest, question4, objectslist, ref seli, ref seli2, ref bpress, true, false, false, false, true);
                         f._Variables["selecteditem"] = seli;
                         f._Variables["selectedindex"] = seli2;
                         f._Variables["buttonpressed2"] = bpress;
@@ -130,7 +116,7 @@ namespace BrataVex.Actions.Runtime
                     // The Cancel test has to come before the bitness checks. Otherwise a cancelled
                     // dialog would be judged by a selecteditem left over from an earlier pass and
                     // could start the proxy client anyway.
-                    if (BrataVex.Actions.Runtime.Conditionals.Conditionals.If(f._Variables["buttonpressed2"], new TextVariant(@"Cancel"), ComparisonIdentifier.Equal_To, false))
+                    if (BrataVex.Actions.Runtime.Conditionals.If(f._Variables["buttonpressed2"], new TextVariant(@"Cancel"), ComparisonIdentifier.Equal_To, false))
                     {
                         if (JobStopRequestReceived)
                             throw new JobStoppedAbruptlyException();
@@ -151,7 +137,7 @@ namespace BrataVex.Actions.Runtime
                             // That result only reaches the commandexitcode and error-output
                             // variables and is never checked, so cancelling still works when none
                             // of the tools is open. Only action error 1100901 is rethrown.
-                            BrataVex.Actions.Runtime.SystemActions.SystemActions.RunDOSCommand(commandLineToExecute: new TextVariant(@"Taskkill /IM putty.exe /F"), commandWorkingDirectory: new TextVariant(@""), commandOutput: ref commandOutput, commandErrorOutput: ref commandErrorOutput, commandExitCode: ref commandExitCode);
+                            BrataVex.Actions.Runtime.SystemActions.RunDOSCommand(commandLineToExecute: new TextVariant(@"Taskkill /IM putty.exe /F"), commandWorkingDirectory: new TextVariant(@""), commandOutput: ref commandOutput, commandErrorOutput: ref commandErrorOutput, commandExitCode: ref commandExitCode);
                             f._Variables["commandoutput"] = commandOutput;
                             f._Variables["commanderroroutput"] = commandErrorOutput;
                             f._Variables["commandexitcode"] = commandExitCode;
@@ -176,7 +162,7 @@ namespace BrataVex.Actions.Runtime
                             Variant commandOutput = Variant.CreateVariant((object)f._Variables["commandoutput"]);
                             Variant commandErrorOutput = Variant.CreateVariant((object)f._Variables["commanderroroutput"]);
                             Variant commandExitCode = Variant.CreateVariant((object)f._Variables["commandexitcode"]);
-                            BrataVex.Actions.Runtime.SystemActions.SystemActions.RunDOSCommand(commandLineToExecute: new TextVariant(@"Taskkill /IM plink.exe /F"), commandWorkingDirectory: new TextVariant(@""), commandOutput: ref commandOutput, commandErrorOutput: ref commandErrorOutput, commandExitCode: ref commandExitCode);
+                            BrataVex.Actions.Runtime.SystemActions.RunDOSCommand(commandLineToExecute: new TextVariant(@"Taskkill /IM plink.exe /F"), commandWorkingDirectory: new TextVariant(@""), commandOutput: ref commandOutput, commandErrorOutput: ref commandErrorOutput, commandExitCode: ref commandExitCode);
                             f._Variables["commandoutput"] = commandOutput;
                             f._Variables["commanderroroutput"] = commandErrorOutput;
                             f._Variables["commandexitcode"] = commandExitCode;
@@ -201,7 +187,7 @@ namespace BrataVex.Actions.Runtime
                             Variant commandOutput = Variant.CreateVariant((object)f._Variables["commandoutput"]);
                             Variant commandErrorOutput = Variant.CreateVariant((object)f._Variables["commanderroroutput"]);
                             Variant commandExitCode = Variant.CreateVariant((object)f._Variables["commandexitcode"]);
-                            BrataVex.Actions.Runtime.SystemActions.SystemActions.RunDOSCommand(commandLineToExecute: new TextVariant(@"Taskkill /IM proxifier.exe /F"), commandWorkingDirectory: new TextVariant(@""), commandOutput: ref commandOutput, commandErrorOutput: ref commandErrorOutput, commandExitCode: ref commandExitCode);
+                            BrataVex.Actions.Runtime.SystemActions.RunDOSCommand(commandLineToExecute: new TextVariant(@"Taskkill /IM proxifier.exe /F"), commandWorkingDirectory: new TextVariant(@""), commandOutput: ref commandOutput, commandErrorOutput: ref commandErrorOutput, commandExitCode: ref commandExitCode);
                             f._Variables["commandoutput"] = commandOutput;
                             f._Variables["commanderroroutput"] = commandErrorOutput;
                             f._Variables["commandexitcode"] = commandExitCode;
@@ -229,7 +215,7 @@ namespace BrataVex.Actions.Runtime
 
                         Variant description = null;
 
-                        BrataVex.Actions.Runtime.Conditionals.Conditionals.EndJob(errorNumber, description, false);
+                        BrataVex.Actions.Runtime.Conditionals.EndJob(errorNumber, description, false);
 
                         if (JobStopRequestReceived)
                             throw new JobStoppedAbruptlyException();
@@ -253,7 +239,7 @@ namespace BrataVex.Actions.Runtime
                     // bits" matches this branch and "32 bits" matches the else-if. If selecteditem
                     // is empty or matches neither, no launch happens, the process check below
                     // fails, and the error dialog leads back to the prompt.
-                    if (BrataVex.Actions.Runtime.Conditionals.Conditionals.If(f._Variables["selecteditem"], new NumericVariant(64), ComparisonIdentifier.Starts_With, false))
+                    if (BrataVex.Actions.Runtime.Conditionals.If(f._Variables["selecteditem"], new NumericVariant(64), ComparisonIdentifier.Starts_With, false))
                     {
                         if (JobStopRequestReceived)
                             throw new JobStoppedAbruptlyException();
@@ -271,7 +257,7 @@ namespace BrataVex.Actions.Runtime
                             // 32-bit branch launches the copy under "Program Files". The final
                             // argument of 10 is passed to the launch call, and the program's
                             // output is stored in proxifier64.
-                            BrataVex.Actions.Runtime.SystemActions.SystemActions.RunApplication(new TextVariant(@"C:\Program Files (x86)\Proxifier\Proxifier.exe"), new TextVariant(@""), new TextVariant(@""), ref applicationOutput, ref exitCode, ref exceptionInfo, ApplicationWindowState.Normal, 0, false, 10);
+                            BrataVex.Actions.Runtime.SystemActions.RunApplication(new TextVariant(@"C:\Program Files (x86)\Proxifier\Proxifier.exe"), new TextVariant(@""), new TextVariant(@""), ref applicationOutput, ref exitCode, ref exceptionInfo, ApplicationWindowState.Normal, 0, false, 10);
                             f._Variables["proxifier64"] = applicationOutput;
                         }
                         catch (ActionException actionExceptionVariable)
@@ -300,7 +286,7 @@ namespace BrataVex.Actions.Runtime
                             throw new JobStoppedAbruptlyException();
                         //end jobaction ElseIf	
                     }
-                    else if (BrataVex.Actions.Runtime.Conditionals.Conditionals.If(f._Variables["selecteditem"], new NumericVariant(32), ComparisonIdentifier.Starts_With, false))
+                    else if (BrataVex.Actions.Runtime.Conditionals.If(f._Variables["selecteditem"], new NumericVariant(32), ComparisonIdentifier.Starts_With, false))
                     {
                         if (JobStopRequestReceived)
                             throw new JobStoppedAbruptlyException();
@@ -317,7 +303,7 @@ namespace BrataVex.Actions.Runtime
                             Variant applicationOutput = Variant.CreateVariant((object)f._Variables["proxyfier32"]);
                             Variant exitCode = null;
                             Variant exceptionInfo = null;
-                            BrataVex.Actions.Runtime.SystemActions.SystemActions.RunApplication(new TextVariant(@"C:\Program Files\Proxifier\Proxifier.exe"), new TextVariant(@""), new TextVariant(@""), ref applicationOutput, ref exitCode, ref exceptionInfo, ApplicationWindowState.Normal, 0, false, 10);
+                            BrataVex.Actions.Runtime.SystemActions.RunApplication(new TextVariant(@"C:\Program Files\Proxifier\Proxifier.exe"), new TextVariant(@""), new TextVariant(@""), ref applicationOutput, ref exitCode, ref exceptionInfo, ApplicationWindowState.Normal, 0, false, 10);
                             f._Variables["proxyfier32"] = applicationOutput;
                         }
                         catch (ActionException actionExceptionVariable)
@@ -352,7 +338,7 @@ namespace BrataVex.Actions.Runtime
                     // Success is judged only by whether a process named Proxifier exists, not by
                     // which branch ran. A copy that was already running before the job started
                     // also passes this check, even when no launch happened on this pass.
-                    if (BrataVex.Actions.Runtime.Conditionals.Conditionals.IsProcessRunning(processName: new TextVariant(@"Proxifier")))
+                    if (BrataVex.Actions.Runtime.Conditionals.IsProcessRunning(processName: new TextVariant(@"Proxifier")))
                     {
                         if (JobStopRequestReceived)
                             throw new JobStoppedAbruptlyException();
@@ -376,7 +362,7 @@ namespace BrataVex.Actions.Runtime
                             // The dialog text says it closes in 2 seconds, but the timeout passed
                             // is 3 seconds. The pressed button goes into buttonpressed and is not
                             // read afterwards.
-                            BrataVex.Actions.Runtime.DisplayActions.DisplayActions.ShowDialog(dialogContent: new TextVariant("Tudo foi concluído com sucesso, ja pode iniciar seu jogo. \r\n(fecha em 2seg)"), optionalTitle: new TextVariant(@"Trabalhos Terminados!"), buttonPressed: ref buttonPressed, iconType: DialogIconType.Information, top: 0, left: 0, setTimeout: true, timeoutInSeconds: 3, topMost: true);
+                            BrataVex.Actions.Runtime.DisplayActions.ShowDialog(dialogContent: new TextVariant("Tudo foi concluído com sucesso, ja pode iniciar seu jogo. \r\n(fecha em 2seg)"), optionalTitle: new TextVariant(@"Trabalhos Terminados!"), buttonPressed: ref buttonPressed, iconType: DialogIconType.Information, top: 0, left: 0, setTimeout: true, timeoutInSeconds: 3, topMost: true);
                             f._Variables["buttonpressed"] = buttonPressed;
                         }
                         catch (ActionException actionExceptionVariable)
@@ -417,7 +403,7 @@ namespace BrataVex.Actions.Runtime
                         // That happens when nothing matching was selected, when the dialog failed
                         // quietly, or when a launch error was swallowed. It closes itself after 3
                         // seconds, and the loop then shows the prompt again.
-                        BrataVex.Actions.Runtime.DisplayActions.DisplayActions.ShowDialog(dialogContent: new TextVariant("Favor selecionar o sistema corretamente.\r\n(fecha em 3 seg)"), optionalTitle: new TextVariant(@"ERROR"), buttonPressed: ref buttonPressed, iconType: DialogIconType.Information, top: 0, left: 0, setTimeout: true, timeoutInSeconds: 3, topMost: true);
+                        BrataVex.Actions.Runtime.DisplayActions.ShowDialog(dialogContent: new TextVariant("Favor selecionar o sistema corretamente.\r\n(fecha em 3 seg)"), optionalTitle: new TextVariant(@"ERROR"), buttonPressed: ref buttonPressed, iconType: DialogIconType.Information, top: 0, left: 0, setTimeout: true, timeoutInSeconds: 3, topMost: true);
                         f._Variables["buttonpressed"] = buttonPressed;
                     }
                     catch (ActionException actionExceptionVariable)
@@ -450,7 +436,7 @@ namespace BrataVex.Actions.Runtime
             /// sets restart to 1 and returns. The FTP connection in ftpconnection2 is closed only
             /// on the paths where update is neither 1 nor 2.
             /// </summary>
-            public void verifyserver(bool invokedThroughJumpstart)
+            public void TESTSERV(bool invokedThroughJumpstart)
             {
                 tries = 0;
                 //start jobaction If
@@ -460,7 +446,7 @@ namespace BrataVex.Actions.Runtime
                 // When update equals 1, the method shows the maintenance notice, sets restart and
                 // returns. It never reaches the Close FTP Connection step below, so the connection
                 // is left open on this path.
-                if (BrataVex.Actions.Runtime.Conditionals.Conditionals.If(f._Variables["update"], new NumericVariant(1), ComparisonIdentifier.Equal_To, false))
+                if (BrataVex.Actions.Runtime.Conditionals.If(f._Variables["update"], new NumericVariant(1), ComparisonIdentifier.Equal_To, false))
                 {
                     if (JobStopRequestReceived)
                         throw new JobStoppedAbruptlyException();
@@ -475,7 +461,7 @@ namespace BrataVex.Actions.Runtime
                         // The maintenance dialog times out after 4 seconds and is not top-most, so
                         // other windows can cover it. The outage dialog later on has no timeout
                         // and waits for a click.
-                        BrataVex.Actions.Runtime.DisplayActions.DisplayActions.ShowDialog(dialogContent: new TextVariant(@"SERVIDOR EM MANUTENÇÃO, FAVOR TENTAR DENOVO EM 24HRS."), optionalTitle: new TextVariant(@"ID INVALIDO"), buttonPressed: ref buttonPressed, iconType: DialogIconType.Information, top: 0, left: 0, setTimeout: true, timeoutInSeconds: 4, topMost: false);
+                        BrataVex.Actions.Runtime.DisplayActions.ShowDialog(dialogContent: new TextVariant(@"SERVIDOR EM MANUTENÇÃO, FAVOR TENTAR DENOVO EM 24HRS."), optionalTitle: new TextVariant(@"ID INVALIDO"), buttonPressed: ref buttonPressed, iconType: DialogIconType.Information, top: 0, left: 0, setTimeout: true, timeoutInSeconds: 4, topMost: false);
                         f._Variables["buttonpressed4"] = buttonPressed;
                     }
                     catch (ActionException actionExceptionVariable)
@@ -529,7 +515,7 @@ namespace BrataVex.Actions.Runtime
                 {
                     // Only error 1030201 is rethrown, and any other close failure is swallowed.
                     // This is the first of two closes on the path where update is neither 1 nor 2.
-                    BrataVex.Actions.Runtime.FtpActions.FtpActions.CloseFtpConnection(ftpconnection: f._Variables["ftpconnection2"]);
+                    BrataVex.Actions.Runtime.FtpActions.CloseFtpConnection(ftpconnection: f._Variables["ftpconnection2"]);
                 }
                 catch (ActionException actionExceptionVariable)
                 {
@@ -556,7 +542,7 @@ namespace BrataVex.Actions.Runtime
                     throw new JobStoppedAbruptlyException();
                 // This is checked after the first FTP close has already run, so on the outage path
                 // the connection is closed before the dialog appears and the method returns.
-                if (BrataVex.Actions.Runtime.Conditionals.Conditionals.If(f._Variables["update"], new NumericVariant(2), ComparisonIdentifier.Equal_To, false))
+                if (BrataVex.Actions.Runtime.Conditionals.If(f._Variables["update"], new NumericVariant(2), ComparisonIdentifier.Equal_To, false))
                 {
                     if (JobStopRequestReceived)
                         throw new JobStoppedAbruptlyException();
@@ -570,7 +556,7 @@ namespace BrataVex.Actions.Runtime
                         Variant buttonPressed = Variant.CreateVariant((object)f._Variables["buttonpressed4"]);
                         // setTimeout is false, so the 4-second value is ignored and the dialog
                         // stays open until the user dismisses it. This blocks the job until then.
-                        BrataVex.Actions.Runtime.DisplayActions.DisplayActions.ShowDialog(dialogContent: new TextVariant("SERVIDOR OFF-LINE!\r\nEscolha outro, por enquanto.\r\nObrigado."), optionalTitle: new TextVariant(@"ERRO"), buttonPressed: ref buttonPressed, iconType: DialogIconType.Information, top: 0, left: 0, setTimeout: false, timeoutInSeconds: 4, topMost: false);
+                        BrataVex.Actions.Runtime.DisplayActions.ShowDialog(dialogContent: new TextVariant("SERVIDOR OFF-LINE!\r\nEscolha outro, por enquanto.\r\nObrigado."), optionalTitle: new TextVariant(@"ERRO"), buttonPressed: ref buttonPressed, iconType: DialogIconType.Information, top: 0, left: 0, setTimeout: false, timeoutInSeconds: 4, topMost: false);
                         f._Variables["buttonpressed4"] = buttonPressed;
                     }
                     catch (ActionException actionExceptionVariable)
@@ -621,7 +607,7 @@ namespace BrataVex.Actions.Runtime
                     // This second close runs only when update is neither 1 nor 2, right after the
                     // first close of the same connection. Any error other than 1030201 from
                     // closing it again is swallowed.
-                    BrataVex.Actions.Runtime.FtpActions.FtpActions.CloseFtpConnection(ftpconnection: f._Variables["ftpconnection2"]);
+                    BrataVex.Actions.Runtime.FtpActions.CloseFtpConnection(ftpconnection: f._Variables["ftpconnection2"]);
                 }
                 catch (ActionException actionExceptionVariable)
                 {

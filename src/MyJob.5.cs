@@ -4,9 +4,9 @@ namespace BrataVex.Actions.Runtime
 // Job Name: MyJob
 public partial class MyJob : CompiledJob
 {
-	private sealed partial class a
+	private sealed partial class JobFunctions
 	{
-		public void n(bool invokedThroughJumpstart)
+		public void SENHA(bool invokedThroughJumpstart)
 		{
 			tries = 0;
 			#pragma warning disable CS0168

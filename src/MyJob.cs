@@ -1,8 +1,8 @@
 using System;
 using System.Windows.Forms;
+using BrataVex.Shared.Runtime.Actions;
+using BrataVex.Shared.Runtime.Compiler;
 using BrataVex.Shared.Runtime.Variants;
-using BrataVex.Actions.Runtime.SystemActions;
-using BrataVex.Actions.Runtime.DisplayActions;
 
 namespace BrataVex.Actions.Runtime
 {
@@ -93,7 +93,7 @@ namespace BrataVex.Actions.Runtime
             JobFunctionsTable["Proxifier"] = functions.Proxifier;
             JobFunctionsTable["TESTSERV"] = functions.TESTSERV;
             JobFunctionsTable["SENHA"] = functions.SENHA;
-            JobFunctionsTable["SENHASITE"] = functions.SENHASITE;
+            JobFunctionsTable["SENHASITE"] = functions.SENHA;
             try
            	{
                JobFunctionsTable["Main"].Invoke(false);
@@ -134,12 +134,28 @@ namespace BrataVex.Actions.Runtime
             OnJobCompleted(exceptionID, exceptionMessage, exceptionOccuredInFunction, exceptionActionIndex, exceptionInnerException);
         }
 
+        // The step state lives here, where Main_StepTrigger sets it; JobFunctions reaches it
+        // through its job, so a failure reports the function and step that were running.
+        private int tries;
+        private string nameOfFunctionUnderExecution;
+        private int currentActionOfJobFunction;
+
         private sealed partial class JobFunctions
         {
-            public int tries;
-            public string nameOfFunctionUnderExecution;
-            public int currentActionOfJobFunction;
+            public int tries { get { return job.tries; } set { job.tries = value; } }
+            public string nameOfFunctionUnderExecution { get { return job.nameOfFunctionUnderExecution; } set { job.nameOfFunctionUnderExecution = value; } }
+            public int currentActionOfJobFunction { get { return job.currentActionOfJobFunction; } set { job.currentActionOfJobFunction = value; } }
             public MyJob job;
+
+            private MyJob f
+            {
+                get { return job; }
+            }
+
+            public void Main(bool invokedThroughJumpstart)
+            {
+                job.Main_StepTrigger(invokedThroughJumpstart);
+            }
         }
     }
 }
