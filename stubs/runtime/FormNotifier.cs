@@ -1,7 +1,6 @@
 // Stand-in for the job runtime: the notifier window that follows a running job.
 using System;
 using System.Drawing;
-using System.Threading;
 using System.Windows.Forms;
 
 namespace BrataVex.Shared.Runtime
@@ -19,8 +18,7 @@ namespace BrataVex.Shared.Runtime
         public class NotifierClosedEventArgs : EventArgs { }
 
         private readonly Guid _InstanceId;
-        private readonly Thread _HostThread = Thread.CurrentThread;
-        private readonly SynchronizationContext _HostContext = SynchronizationContext.Current;
+        private readonly Control _Host = new Control();
         private readonly Label _StepLabel = new Label { Dock = DockStyle.Top, Height = 20 };
         private readonly Label _MessageLabel = new Label { Dock = DockStyle.Fill };
         private readonly Button _StopButton = new Button { Text = "Stop", Dock = DockStyle.Bottom };
@@ -35,6 +33,7 @@ namespace BrataVex.Shared.Runtime
         public FormNotifier(Guid instanceId, string title)
         {
             _InstanceId = instanceId;
+            _Host.CreateControl();
             Text = title;
             Size = new Size(320, 130);
             FormBorderStyle = FormBorderStyle.FixedToolWindow;
@@ -79,20 +78,18 @@ namespace BrataVex.Shared.Runtime
 
         public new bool InvokeRequired
         {
-            get { return Thread.CurrentThread != _HostThread; }
+            get { return _Host.InvokeRequired; }
         }
 
         /// <summary>Runs the call on the host's thread.</summary>
         public new object Invoke(Delegate method, params object[] args)
         {
-            object result = null;
-            _HostContext.Send(delegate { result = method.DynamicInvoke(args); }, null);
-            return result;
+            return _Host.Invoke(method, args);
         }
 
         private void RaiseNotifierClosed()
         {
-            _HostContext.Post(delegate { NotifierClosed?.Invoke(this, new NotifierClosedEventArgs()); }, null);
+            _Host.BeginInvoke((MethodInvoker)delegate { NotifierClosed?.Invoke(this, new NotifierClosedEventArgs()); });
         }
 
         /// <summary>
