@@ -86,7 +86,7 @@ namespace Tests
         public static Form Find(string title)
         {
             lock (Application.OpenForms)
-                return Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Text.EndsWith(title) && form.Visible && !form.IsDisposed && !(form is FormContainerOfExeJob));
+                return Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Text.EndsWith(title) && form.Visible && form.IsHandleCreated && !form.IsDisposed && !(form is FormContainerOfExeJob));
         }
 
         private static T On<T>(Form window, Func<IEnumerable<Control>, T> action)
@@ -189,6 +189,14 @@ namespace Tests
             });
             call.Start();
             return call;
+        }
+
+        /// <summary>Calls the function as above, presses OK on the dialog that it shows and waits for it to return.</summary>
+        public static void Call(string function, string dialog)
+        {
+            Thread call = Call(function);
+            Driver.Press(Driver.Window(dialog), "OK");
+            Assert.That(call.Join(20000), function + " did not return.");
         }
 
         public RunResult End()

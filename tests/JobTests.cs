@@ -17,6 +17,7 @@ namespace Tests
         public void CloseTools()
         {
             Machine.CloseTools();
+            Driver.WaitFor(() => Application.OpenForms.Count == 0);
         }
 
         [Test]
@@ -75,9 +76,7 @@ namespace Tests
             {
                 using (JobRun run = new JobRun())
                 {
-                    var call = JobRun.Call("LA");
-                    Driver.Press(Driver.Window("Sucesso!"), "OK");
-                    Assert.That(call.Join(20000));
+                    JobRun.Call("LA", "Sucesso!");
                     Assert.That(File.ReadAllText("C:/gg/putty.exe.args"), Is.EqualTo("-load LA -l l2 -pw PASSWORD_PLACEHOLDER"));
                     Assert.That(Process.GetProcessesByName("putty"), Is.Not.Empty);
                     Assert.That(run.Entered("LA", 12) && !run.Entered("NY", 1));
@@ -100,9 +99,7 @@ namespace Tests
             {
                 using (JobRun run = new JobRun())
                 {
-                    var call = JobRun.Call("NY");
-                    Driver.Press(Driver.Window(dialog), "OK");
-                    Assert.That(call.Join(20000));
+                    JobRun.Call("NY", dialog);
                     Assert.That(run.Variable("update"), Is.EqualTo(update));
                     Assert.That(run.Variable("restart"), Is.EqualTo("1"));
                     Assert.That(run.Entered("TESTSERV", 1) && !run.Entered("NY", 18) && !File.Exists("C:/gg/putty.exe.args"));
@@ -192,9 +189,7 @@ namespace Tests
             {
                 using (JobRun run = new JobRun())
                 {
-                    var call = JobRun.Call("NY");
-                    Driver.Press(Driver.Window("ARQUIVO FALTANDO"), "OK");
-                    Assert.That(call.Join(20000));
+                    JobRun.Call("NY", "ARQUIVO FALTANDO");
                     Assert.That(run.Variable("restart"), Is.EqualTo("1"));
                     Assert.That(run.Entered("NY", 8) && !run.Entered("NY", 12));
                     Assert.That(((FtpConnectionVariant)run.Job.JobVariables["ftpconnection2"]).Client, Is.Null);
