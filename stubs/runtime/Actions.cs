@@ -3,6 +3,7 @@
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.NetworkInformation;
@@ -153,7 +154,7 @@ namespace BrataVex.Actions.Runtime
         {
             string text = (string)value ?? string.Empty, otherText = (string)otherValue ?? string.Empty;
             decimal number, otherNumber;
-            bool equal = (value is NumericVariant || otherValue is NumericVariant) && decimal.TryParse(text, out number) && decimal.TryParse(otherText, out otherNumber)
+            bool equal = (value is NumericVariant || otherValue is NumericVariant) && decimal.TryParse(text, NumberStyles.Number, CultureInfo.InvariantCulture, out number) && decimal.TryParse(otherText, NumberStyles.Number, CultureInfo.InvariantCulture, out otherNumber)
                 ? number == otherNumber
                 : string.Equals(text, otherText, StringComparison.Ordinal);
             switch (comparison)
@@ -177,7 +178,7 @@ namespace BrataVex.Actions.Runtime
         /// </summary>
         public static void EndJob(Variant exitCode, Variant description, bool unknownFlag)
         {
-            CompiledJob.ExitCode = (int)decimal.Parse((string)exitCode);
+            CompiledJob.ExitCode = (int)decimal.Parse((string)exitCode, CultureInfo.InvariantCulture);
             ActionRuntimeBase.Job.OnJobStopping(new CompiledJob.JobStoppingEventArgs());
             ActionRuntimeBase.Job.OnJobCompleted(0, (string)description ?? string.Empty, null, 0, null);
         }
