@@ -45,7 +45,7 @@ namespace Tests
                 Run("Taskkill", "/IM " + image + " /F");
         }
 
-        public static void Run(string program, string arguments)
+        private static void Run(string program, string arguments)
         {
             using (Process process = Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
             {

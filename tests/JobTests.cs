@@ -48,7 +48,7 @@ namespace Tests
                 Driver.Press(incorrect, "OK");
                 Driver.Press(Driver.Window("INFORMACOES"), "Cancel");
                 Assert.That(run.End().RunStatus, Is.EqualTo(RunStatus.Succeeded));
-                Assert.That(CompiledJobExitCode(), Is.EqualTo(0));
+                Assert.That(BrataVex.Actions.Runtime.CompiledJob.ExitCode, Is.EqualTo(0));
                 Assert.That(putty.WaitForExit(5000), "Cancel did not close putty.");
             }
         }
@@ -236,11 +236,6 @@ namespace Tests
                 Assert.That(result.RunStatus, Is.EqualTo(RunStatus.Failed));
                 Assert.That(result.FailedAction, Is.EqualTo("Main, step 9"));
             }
-        }
-
-        private static int CompiledJobExitCode()
-        {
-            return BrataVex.Actions.Runtime.CompiledJob.ExitCode;
         }
     }
 }
