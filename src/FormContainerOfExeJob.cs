@@ -63,8 +63,6 @@ namespace BrataVex.Actions.Runtime
 
 		private void Job_JobCompleted(RunResult runResult)
 		{
-            _JobIsRunning = false;
-
             // Completion can arrive from the job thread or from a stop request, so the work is
             // marshalled onto the notifier's UI thread, which owns the message box and the
             // notifier calls.
@@ -94,6 +92,10 @@ namespace BrataVex.Actions.Runtime
                     SerializedVariablesCollection svc = new SerializedVariablesCollection(myJob.JobVariables, myJob.PersistentVariableNames, myJob.EncryptPersistent);
                     File.WriteAllText(Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), Path.GetFileNameWithoutExtension(Assembly.GetEntryAssembly().Location) + ".config"), svc.CollectionInXml);
                 }
+
+                // Cleared only here, on the thread that handles NotifierClosed, so a notifier
+                // closed before this point leaves the exit to the lines below.
+                _JobIsRunning = false;
 
                 if (IsNotifierOpen)
                 {
@@ -252,7 +254,12 @@ namespace BrataVex.Actions.Runtime
             {
                 Application.Run(_FormNotifier);
             });
+            // The job's steps and messages are marshalled through the notifier's InvokeRequired,
+            // which holds only once the notifier thread has created the window handle.
+            ManualResetEvent notifierHandleCreated = new ManualResetEvent(false);
+            _FormNotifier.HandleCreated += delegate { notifierHandleCreated.Set(); };
             formNotifierThread.Start();
+            notifierHandleCreated.WaitOne();
 
             // Set before the job starts so the first steps and messages are shown.
             IsNotifierOpen = true;
